@@ -1,0 +1,26 @@
+using System;
+using System.Threading.Tasks;
+using SparePart.Core;
+using Volo.Abp.DependencyInjection;
+using Volo.Abp.Domain.Entities;
+using Volo.Abp.Domain.Repositories;
+
+namespace Jalrinix.SparePart.Products;
+
+public class DefaultProductCodeProvider : IProductCodeProvider, ITransientDependency
+{
+    private readonly IRepository<StoreProductEntity, Guid> _repository;
+
+    public DefaultProductCodeProvider(IRepository<StoreProductEntity, Guid> repository)
+    {
+        _repository = repository;
+    }
+
+    public async Task<string> NextAsync(StoreProductEntity product)
+    {
+        // The new code is the current row count padded to six digits. With 41 products, it gives
+        // "000041". Counts past 999999 give longer codes.
+        var nextCode = (await _repository.GetCountAsync() ).ToString();
+        return nextCode.PadLeft(6, '0');
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Threading.Tasks;
+using Volo.Abp.Domain.Services;
+
+namespace Jalrinix.SparePart.Products.ProductDevices
+{
+    public class ProductDeviceManager : DomainService, IProductDeviceManager
+    {
+        private readonly IProductDeviceRepository _productDeviceRepository;
+
+        public ProductDeviceManager( IProductDeviceRepository productDeviceRepository)
+        {
+            _productDeviceRepository = productDeviceRepository;
+        }
+
+        /// <summary>
+        /// 创建或更新保养下次保养时间
+        /// </summary>
+        /// <param name="productId"></param>
+        /// <param name="period">单位：天</param>
+        /// <returns></returns>
+        public async Task<ProductDevice> CreateIfNotContains(Guid productId, int period)
+        {
+            var product = await _productDeviceRepository.FindAsync(x=>x.ProductId==productId);
+            if (product == null)
+            {
+                 product = new ProductDevice(GuidGenerator.Create(), productId, ProductDeviceState.Offline,null,null, CurrentTenant.Id);
+                if (period > 0)
+                {
+                    product.NextMaintenanceTime=Clock.Now.AddDays(period);
+                }
+                product = await _productDeviceRepository.InsertAsync(product);
+            }
+            else if (period > 0)
+            {
+                product.NextMaintenanceTime = Clock.Now.AddDays(period);
+                await _productDeviceRepository.UpdateAsync(product);
+            }
+      
+            return product;
+        }
+
+
+        /// <summary>
+        /// 根据产品删除执行器
+        /// </summary>
+        /// <param name="productId"></param>
+        /// <returns></returns>
+        public async Task DeleteByProductAsync(Guid productId)
+        {
+            // Deleting when no device exists is a no-op.
+            var result = await _productDeviceRepository.FindAsync(x => x.ProductId == productId);
+            if (result != null)
+            {
+                await _productDeviceRepository.DeleteAsync(result);
+            }
+        }
+    }
+}
