@@ -1,4 +1,3 @@
-using Jalrinix.SparePart.Shared;
 using Volo.Abp.Settings;
 
 namespace Extension.DataManager

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Volo.Abp.Domain.Entities.Events.Distributed;
-using Volo.Abp.ObjectExtending;
 
 namespace Jalrinix.SparePart.Purchase
 {

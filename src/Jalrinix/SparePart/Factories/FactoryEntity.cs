@@ -4,7 +4,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Volo.Abp.Domain.Entities.Auditing;
 using Volo.Abp.MultiTenancy;
 
-namespace SparePart.Core
+namespace Jalrinix.SparePart.Factories
 {
     /// <summary>
     /// 厂商实体
@@ -60,6 +60,13 @@ namespace SparePart.Core
         public FactoryPropertyEntity() { }
 
         public FactoryPropertyEntity(Guid id) : base(id) { }
+
+        public FactoryPropertyEntity(Guid id, Guid factoryId, string propertyId, int propertyType) : base(id)
+        {
+            FactoryId = factoryId;
+            PropertyId = propertyId;
+            PropertyType = propertyType;
+        }
 
         /// <summary>
         /// 厂商

@@ -2,7 +2,7 @@ using System;
 using Volo.Abp.Domain.Entities.Auditing;
 using Volo.Abp.MultiTenancy;
 
-namespace SparePart.Core
+namespace Jalrinix.SparePart.ApplyProductPlans
 {
     /// <summary>
     /// 请领计划单项

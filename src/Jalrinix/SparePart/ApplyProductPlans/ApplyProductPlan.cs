@@ -1,3 +1,4 @@
+using SparePart.Core;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -5,7 +6,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Volo.Abp.Domain.Entities.Auditing;
 using Volo.Abp.MultiTenancy;
 
-namespace SparePart.Core
+namespace Jalrinix.SparePart.ApplyProductPlans
 {
     /// <summary>
     /// Request plan header. The items point back to it through RequestProductFormId.

@@ -1,0 +1,11 @@
+using Volo.Abp.Modularity;
+
+namespace Jalrinix.SparePart
+{
+    /// <summary>
+    /// 库存共享层
+    /// </summary>
+    public class SparePartDomainSharedModule : AbpModule
+    {
+    }
+}
