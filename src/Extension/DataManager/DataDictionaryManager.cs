@@ -110,11 +110,11 @@ namespace Extension.DataManager
         /// <returns></returns>
         public async Task<bool> DictionaryHasInAsync(string categoryCode, string name, string parentCode = "")
         {
-            // With a non-empty parentCode, the parent filter is not applied and all rows in the
-            // category are checked by name.
+            // With a non-empty parentCode, only the rows under that parent are checked by name; an
+            // empty one checks all rows in the category.
             return await (await _dictionaryRepository.GetQueryableAsync())
                 .Where(m => m.CategoryCode == categoryCode)
-                .WhereIf(parentCode.IsNullOrEmpty(), m => m.ParentCode == parentCode)
+                .WhereIf(!parentCode.IsNullOrEmpty(), m => m.ParentCode == parentCode)
                 .AnyAsync(m => m.Name == name);
         }
 

@@ -1,3 +1,5 @@
+using Jalrinix.SparePart.Products.Products;
+using Jalrinix.SparePart.Products.ProductSkus;
 using SparePart.Core;
 using System;
 using System.Collections.Generic;
@@ -25,15 +27,21 @@ namespace Jalrinix.SparePart.RequestProductForms
         private readonly IRepository<RequestProductFormEntity, Guid> _requestProductFormRepository;
         private readonly IRepository<RequestProductFormItemEntity, long> _requestProductFormItemRepository;
         private readonly IUnitOfWorkManager _unitOfWorkManager;//事务
+        private readonly IStoreProductManager _storeProductManager;
+        private readonly IRepository<ProductSku, Guid> _skuRepository;
 
         public RequestProductFormManager(
             IRepository<RequestProductFormEntity, Guid> requestProductFormRepository,
             IRepository<RequestProductFormItemEntity, Int64> requestProductFormItemRepository,
-            IUnitOfWorkManager unitOfWorkManager)
+            IUnitOfWorkManager unitOfWorkManager,
+            IStoreProductManager storeProductManager,
+            IRepository<ProductSku, Guid> skuRepository)
         {
             _requestProductFormRepository = requestProductFormRepository;
             _requestProductFormItemRepository = requestProductFormItemRepository;
             _unitOfWorkManager = unitOfWorkManager;
+            _storeProductManager = storeProductManager;
+            _skuRepository = skuRepository;
         }
 
         /// <summary>
@@ -218,10 +226,44 @@ namespace Jalrinix.SparePart.RequestProductForms
             entity.SetCode(nowStr);
         }
 
+        /// <summary>
+        /// Moves each line's outstanding quantity from RoomId to ToRoomId: the lots GetSkusAsync
+        /// chooses give up their share, a like lot (no shelf) takes it in ToRoomId, and the line's
+        /// CompletedNum grows by what moved.
+        /// </summary>
         public virtual async Task MoveAsync(RequestProductFormEntity entity)
         {
             using (var uow = _unitOfWorkManager.Begin(true))
             {
+                foreach (var item in entity.RequestProductFormItems)
+                {
+                    foreach (var skuCount in await _storeProductManager.GetSkusAsync(entity.RoomId.Value, item.ProductId, item.Num - item.CompletedNum))
+                    {
+                        var sku = await _skuRepository.FindAsync(skuCount.SkuId);
+                        sku.Num -= skuCount.Count;
+                        await _skuRepository.UpdateAsync(sku);
+                        await _skuRepository.InsertAsync(new ProductSku(GuidGenerator.Create())
+                        {
+                            RoomId = entity.ToRoomId.Value,
+                            ProductId = sku.ProductId,
+                            ProductName = sku.ProductName,
+                            Num = skuCount.Count,
+                            Unit = sku.Unit,
+                            FactoryId = sku.FactoryId,
+                            FactoryName = sku.FactoryName,
+                            SupplierId = sku.SupplierId,
+                            SupplierName = sku.SupplierName,
+                            ProductionDate = sku.ProductionDate,
+                            Warranty = sku.Warranty,
+                            WarrantyType = sku.WarrantyType,
+                            ProductionInDate = sku.ProductionInDate,
+                            TenantId = sku.TenantId
+                        });
+                        item.CompletedNum += skuCount.Count;
+                    }
+                    await _requestProductFormItemRepository.UpdateAsync(item);
+                }
+                await uow.CompleteAsync();
             }
         }
     }

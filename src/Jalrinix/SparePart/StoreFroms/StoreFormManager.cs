@@ -170,9 +170,8 @@ namespace Jalrinix.SparePart.StoreFroms
        [UnitOfWork]
         public async Task<Guid> CreateOrEditStoreForm(StoreFormEntity input, IList<StoreFormItemEntity> itemInput)
         {
-            // Only the day of the month is compared, not the full date. Forms from the same day
-            // number in any month share the sequence.
-            int count = await (await _storeFormRepository.GetQueryableAsync()).Where(m => m.OperationTime.Day == input.OperationTime.Day).Where(m => (int)m.FormType == (int)input.FormType).CountAsync();
+            // Forms of the same type on the same date share the sequence.
+            int count = await (await _storeFormRepository.GetQueryableAsync()).Where(m => m.OperationTime.Date == input.OperationTime.Date).Where(m => (int)m.FormType == (int)input.FormType).CountAsync();
             // The suffix is "-00" plus the count with no padding. A count of 3 gives "-003"; a
             // count of 12 gives "-0012".
             input.Title += "-00"+count.ToString();

@@ -1,4 +1,5 @@
 using Extension.DataManager;
+using Jalrinix.SparePart.Inventories;
 
 using System;
 using System.Collections.Generic;
@@ -15,7 +16,7 @@ namespace Jalrinix.SparePart.Products.ProductCategories
         /// Categories are data dictionary rows whose CategoryCode equals this value; every lookup
         /// below filters on it.
         /// </summary>
-        public static string ProductCategoryDictionaryCategoryName = "ProductCategory"; 
+        public static string ProductCategoryDictionaryCategoryName = InventoryHelper.ProductCategoryCode;
          private readonly IRepository<DataDictionary, Guid> _categoryRepository;
 
 
