@@ -2,6 +2,8 @@ using Jalrinix.SparePart.ApplyProductPlans;
 using Jalrinix.SparePart.EntityFrameworkCore;
 using Jalrinix.SparePart.Inventories;
 using Jalrinix.SparePart.StoreFroms;
+using Jalrinix.SparePart.StoreRoomAreas;
+using Jalrinix.SparePart.StoreRooms;
 using Jalrinix.SparePart.Suppliers;
 using Microsoft.Extensions.Options;
 using SparePart.Core;
@@ -10,7 +12,7 @@ using Xunit;
 
 namespace Jalrinix.SparePart.Tests;
 
-/// <summary>Job 1 and the runtime the jobs rest on: soft delete and its filter, rollback of a failed unit of work.</summary>
+/// <summary>Jobs 1 and 18, and the runtime the jobs rest on: default details, soft delete and its filter, rollback.</summary>
 public class RuntimeTests : IClassFixture<SparePartDatabase>
 {
     private readonly SparePartDatabase _db;
@@ -25,6 +27,27 @@ public class RuntimeTests : IClassFixture<SparePartDatabase>
     {
         Assert.True(_db.Get<IOptions<SparePartOptions>>().Value.IsFlowableRequired);
         Assert.Equal(0, await _db.InUowAsync(() => _db.Get<IRepository<InventoryEntity, Guid>>().GetCountAsync()));
+    }
+
+    [Fact]
+    public async Task Store_rooms_and_areas_are_found_with_their_details()
+    {
+        var room = new StoreRoom(Guid.NewGuid()) { RoomCode = "R1", StoreRoomAdministrators = new List<StoreRoomAdministrator> { new(Guid.NewGuid()) { AdminName = "管理员" } } };
+        var area = new StoreRoomArea(Guid.NewGuid()) { RoomId = room.Id, AreaName = "A区" };
+        area.SetLevelCode("001");
+        area.AddProductCategory("001").AddProductCategory("002");
+        await _db.InUowAsync(async () =>
+        {
+            await _db.Get<IRepository<StoreRoom, Guid>>().InsertAsync(room);
+            await _db.Get<IRepository<StoreRoomArea, Guid>>().InsertAsync(area);
+        });
+
+        var savedRoom = await _db.InUowAsync(() => _db.Get<IRepository<StoreRoom, Guid>>().FindAsync(room.Id));
+        var savedArea = await _db.InUowAsync(() => _db.Get<IRepository<StoreRoomArea, Guid>>().FindAsync(area.Id));
+
+        Assert.Equal("管理员", savedRoom.StoreRoomAdministrators.Single().AdminName);
+        Assert.Equal(new[] { "001", "002" }, savedArea.ProductCategories.Select(x => x.CategoryCode).Order());
+        Assert.Empty((await _db.InUowAsync(() => _db.Get<IRepository<StoreRoomArea, Guid>>().FindAsync(area.Id, includeDetails: false))).ProductCategories);
     }
 
     [Fact]
