@@ -9,14 +9,9 @@ using Xunit;
 namespace Jalrinix.SparePart.Tests;
 
 /// <summary>Jobs 2, 3 and 4: the data dictionary, the category import and the category lookup.</summary>
-public class DictionaryTests : IClassFixture<SparePartDatabase>
+public class DictionaryTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
-    private readonly SparePartDatabase _db;
-
-    public DictionaryTests(SparePartDatabase db)
-    {
-        _db = db;
-    }
+    private readonly SparePartDatabase _db = db;
 
     [Fact]
     public async Task Import_files_a_name_under_each_parent_and_the_category_manager_finds_what_it_filed()

@@ -12,14 +12,9 @@ using Xunit;
 namespace Jalrinix.SparePart.Tests;
 
 /// <summary>Jobs 5, 6, 7, 10, 12 and 13: store products, factories, lots, warning settings, search and category stock.</summary>
-public class ProductTests : IClassFixture<SparePartDatabase>
+public class ProductTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
-    private readonly SparePartDatabase _db;
-
-    public ProductTests(SparePartDatabase db)
-    {
-        _db = db;
-    }
+    private readonly SparePartDatabase _db = db;
 
     [Fact]
     public async Task Factories_are_created_once_by_name_with_running_codes_and_linked_to_a_property_once()

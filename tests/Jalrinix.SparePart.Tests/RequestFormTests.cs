@@ -9,14 +9,9 @@ using Xunit;
 namespace Jalrinix.SparePart.Tests;
 
 /// <summary>Jobs 16 and 17: requisitions and their lines.</summary>
-public class RequestFormTests : IClassFixture<SparePartDatabase>
+public class RequestFormTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
-    private readonly SparePartDatabase _db;
-
-    public RequestFormTests(SparePartDatabase db)
-    {
-        _db = db;
-    }
+    private readonly SparePartDatabase _db = db;
 
     [Fact]
     public async Task Move_takes_each_line_outstanding_quantity_from_the_room_lots_into_the_target_room()

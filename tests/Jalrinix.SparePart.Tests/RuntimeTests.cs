@@ -13,14 +13,9 @@ using Xunit;
 namespace Jalrinix.SparePart.Tests;
 
 /// <summary>Jobs 1 and 18, and the runtime the jobs rest on: default details, soft delete and its filter, rollback.</summary>
-public class RuntimeTests : IClassFixture<SparePartDatabase>
+public class RuntimeTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
-    private readonly SparePartDatabase _db;
-
-    public RuntimeTests(SparePartDatabase db)
-    {
-        _db = db;
-    }
+    private readonly SparePartDatabase _db = db;
 
     [Fact]
     public async Task Module_stack_boots_binds_its_options_and_has_its_schema()

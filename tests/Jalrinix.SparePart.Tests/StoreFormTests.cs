@@ -11,14 +11,9 @@ using Xunit;
 namespace Jalrinix.SparePart.Tests;
 
 /// <summary>Jobs 13, 14 and 15: category stock, store forms and the inventory ledger.</summary>
-public class StoreFormTests : IClassFixture<SparePartDatabase>
+public class StoreFormTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
-    private readonly SparePartDatabase _db;
-
-    public StoreFormTests(SparePartDatabase db)
-    {
-        _db = db;
-    }
+    private readonly SparePartDatabase _db = db;
 
     [Fact]
     public async Task Form_titles_are_numbered_per_date_and_type()

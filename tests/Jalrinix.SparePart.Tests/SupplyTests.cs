@@ -9,14 +9,9 @@ using Xunit;
 namespace Jalrinix.SparePart.Tests;
 
 /// <summary>Jobs 19, 20 and 22: suppliers, store-room warnings and purchase applications.</summary>
-public class SupplyTests : IClassFixture<SparePartDatabase>
+public class SupplyTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
-    private readonly SparePartDatabase _db;
-
-    public SupplyTests(SparePartDatabase db)
-    {
-        _db = db;
-    }
+    private readonly SparePartDatabase _db = db;
 
     [Fact]
     public async Task Suppliers_get_running_codes_and_are_created_only_when_the_name_is_new()

@@ -7,14 +7,9 @@ using Xunit;
 namespace Jalrinix.SparePart.Tests;
 
 /// <summary>Jobs 8 and 9: tag usage counts and devices follow a saved product's tags through the event handlers.</summary>
-public class TagDeviceEventTests : IClassFixture<SparePartDatabase>
+public class TagDeviceEventTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
-    private readonly SparePartDatabase _db;
-
-    public TagDeviceEventTests(SparePartDatabase db)
-    {
-        _db = db;
-    }
+    private readonly SparePartDatabase _db = db;
 
     [Fact]
     public async Task Tagging_a_saved_product_counts_tag_usage_and_makes_it_a_device_until_untagged()
