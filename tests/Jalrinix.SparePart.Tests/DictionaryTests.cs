@@ -27,6 +27,10 @@ public class DictionaryTests(SparePartDatabase db) : IClassFixture<SparePartData
         var electric = await _db.InUowAsync(() => _db.Get<IDataDictionaryManager>().FindByCategoryAndName(InventoryHelper.ProductCategoryCode, "电气"));
         Assert.Equal(machine.Code + "001", machineBearing);
         Assert.Equal(electric.Code + "001", electricBearing);
+        Assert.Equal(electricBearing, await _db.InUowAsync(() => helper.CreateProductCategoryIfNotIn("电气", "轴承")));
+        Assert.Equal(electricBearing, await _db.InUowAsync(() => helper.CreateProductCategoryIfNotIn(new[] { "电气", "轴承" })));
+        Assert.Equal(electricBearing, await _db.InUowAsync(() => _db.Get<ImportingInventoryHelper>().CreateProductCategoryIfNotIn(new[] { "电气", "轴承" })));
+        Assert.Equal(electric.Code + "002", await _db.InUowAsync(() => helper.CreateProductCategoryIfNotIn("电气", "", "电机")));
         var found = await _db.InUowAsync(() => categories.FindByCodeAsync(electricBearing));
         Assert.Equal(("轴承", electric.Code), (found.Name, found.ParentCode));
         Assert.Equal(found.Id, (await _db.InUowAsync(() => categories.FindAsync(found.Id))).Id);
@@ -61,6 +65,7 @@ public class DictionaryTests(SparePartDatabase db) : IClassFixture<SparePartData
         Assert.Null(await _db.InUowAsync(() => dictionary.FindByCode("a", "0019")));
         Assert.Equal(6, await _db.InUowAsync(() => Task.FromResult(dictionary.GetByCategory("a").Count)));
         Assert.Equal(4, (await _db.InUowAsync(() => dictionary.QueryDictionaryByParentCode("a", "001"))).Count);
+        Assert.Equal("0010101001", await _db.InUowAsync(() => dictionary.AddDictionaryAndGetCodeAsync("a", "末级", "0010102", parentCode: "0010101")));
         await Assert.ThrowsAsync<UserFriendlyException>(() => _db.InUowAsync(() => dictionary.AddDictionaryAndGetCodeAsync("z", "无规则")));
     }
 

@@ -26,6 +26,17 @@ public class InMemoryRuleTests
     }
 
     [Fact]
+    public void Warning_grades_again_on_update_a_count_just_outside_a_large_limit()
+    {
+        Guid id = Guid.NewGuid(), productId = Guid.NewGuid();
+        var warning = new ProductWarning(id, productId, "阀门", "000001", 50, 10, 100);
+
+        Assert.Equal(ProductWarningLevel.Level1, warning.Update(id, productId, "阀门", "000001", 1000, 10, 1004).Level);
+        warning.Update(id, productId, "阀门", "000001", 50, 10, 3);
+        Assert.Equal(ProductWarningLevel.Level1, warning.Update(id, productId, "阀门", "000001", 5000, 1000, 996).Level);
+    }
+
+    [Fact]
     public void Store_room_areas_build_levels_parents_and_names()
     {
         var roomId = Guid.NewGuid();

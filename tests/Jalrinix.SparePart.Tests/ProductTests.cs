@@ -34,6 +34,9 @@ public class ProductTests(SparePartDatabase db) : IClassFixture<SparePartDatabas
         Assert.Equal(("南京阀门厂", "002"), (saved.FactoryName, saved.FactoryCode));
         var links = await _db.InUowAsync(() => _db.Get<IRepository<FactoryPropertyEntity, Guid>>().GetListAsync(x => x.FactoryId == second));
         Assert.Equal(("material", 1), (links.Single().PropertyId, links.Single().PropertyType));
+
+        await _db.InUowAsync(() => _db.Get<IRepository<FactoryEntity, Guid>>().DeleteAsync(x => x.Id == first.Id));
+        Assert.Equal("003", (await _db.InUowAsync(() => factories.CreateIfNotContainsAsync("杭州泵厂"))).FactoryCode);
     }
 
     [Fact]
@@ -62,6 +65,15 @@ public class ProductTests(SparePartDatabase db) : IClassFixture<SparePartDatabas
         Assert.Contains(all, x => x.Id == nut);
         var pages = await _db.InUowAsync(async () => (await manager.Page(0, 1)).Concat(await manager.Page(1, all.Count)).ToList());
         Assert.Equal(all.Select(x => x.Id).Order(), pages.Select(x => x.Id));
+
+        await _db.InUowAsync(() => _db.Get<IRepository<StoreProductEntity, Guid>>().DeleteAsync(x => x.Id == bolt));
+        var codes = await _db.InUowAsync(async () => new[]
+        {
+            await manager.CreateOrEditStoreProductGetId(new StoreProductEntity { ProductName = "垫圈", CategoryId = category }),
+            await manager.CreateOrEditStoreProductGetId(new StoreProductEntity { ProductName = "弹簧", CategoryId = category })
+        });
+        var saved = await _db.InUowAsync(() => _db.Get<IRepository<StoreProductEntity, Guid>>().GetListAsync(x => codes.Contains(x.Id)));
+        Assert.Equal(new[] { (before + 2).ToString("D6"), (before + 3).ToString("D6") }, saved.Select(x => x.ProductCode).Order());
     }
 
     [Fact]

@@ -60,12 +60,12 @@ public class RequestFormTests(SparePartDatabase db) : IClassFixture<SparePartDat
             new[] { new RequestProductFormItemEntity { ProductId = pump, ProductSkuId = sku, Num = 3 }, new RequestProductFormItemEntity { ProductId = belt, Num = 4 } }));
         await _db.InUowAsync(() => manager.CreateOrEditRequestProductForm(Guid.Empty,
             new RequestProductFormEntity(id) { Title = "改了", AcceptUser = "李四" },
-            new[] { new RequestProductFormItemEntity { ProductId = pump, ProductSkuId = sku, Num = 5 }, new RequestProductFormItemEntity { ProductId = belt, Num = 0 } }));
+            new[] { new RequestProductFormItemEntity { ProductId = pump, ProductSkuId = sku, Num = 5 }, new RequestProductFormItemEntity { ProductId = belt, Num = 0 }, new RequestProductFormItemEntity { ProductId = Guid.NewGuid(), Num = 2 } }));
         await _db.InUowAsync(() => manager.CreateOrEditRequestProductFormItem(new RequestProductFormItemEntity { RequestProductFormId = id, ProductId = Guid.NewGuid(), Num = 1 }));
 
         var form = await FindAsync(id);
         Assert.Equal(("领用", "李四", room), (form.Title, form.AcceptUser, form.RoomId));
-        Assert.Equal(new[] { 5m, 4m, 1m }, form.RequestProductFormItems.OrderBy(x => x.Id).Select(x => x.Num));
+        Assert.Equal(new[] { 5m, 4m, 2m, 1m }, form.RequestProductFormItems.OrderBy(x => x.Id).Select(x => x.Num));
 
         await _db.InUowAsync(() => manager.UpdateRequestProductFormSignFileId(id, "签名0"));
         Assert.Null((await FindAsync(id)).SignFileId);
@@ -89,7 +89,7 @@ public class RequestFormTests(SparePartDatabase db) : IClassFixture<SparePartDat
             await repository.InsertAsync(empty);
         });
         var published = Assert.Single(recorder.Events.OfType<ReceiveApplayEto>());
-        Assert.Equal((id, "R1", 3), (published.Id, published.RoomCode, published.Items.Count));
+        Assert.Equal((id, "R1", 4), (published.Id, published.RoomCode, published.Items.Count));
     }
 
     [Fact]

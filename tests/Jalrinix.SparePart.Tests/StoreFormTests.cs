@@ -42,7 +42,9 @@ public class StoreFormTests(SparePartDatabase db) : IClassFixture<SparePartDatab
         var afterIn = await _db.InUowAsync(() => inventory.GetInventoryByProductId(product));
         await CreateFormAsync(StoreFormOperateTypeEnum.Out, DateTime.Now, requisition.ToString(), Line(room, null, product, 5));
         var afterOut = await _db.InUowAsync(() => inventory.GetInventoryByProductId(product));
-        await CreateFormAsync(StoreFormOperateTypeEnum.PD, DateTime.Now, Line(room, null, product, 12));
+        var tenant = Guid.NewGuid();
+        await _db.InUowAsync(() => _db.Get<IStoreFormManager>().CreateOrEditStoreForm(new StoreFormEntity
+            { Title = "盘点", FormType = StoreFormOperateTypeEnum.PD, OperationTime = DateTime.Now, Batch = "PD1", TenantId = tenant }, new[] { Line(room, null, product, 12) }));
 
         Assert.Equal((20m, 15m, 12m), (afterIn, afterOut, await _db.InUowAsync(() => inventory.GetInventoryByProductId(product))));
         Assert.Equal(RequestProductFormStateEnum.YlqCgck, (await _db.InUowAsync(() => _db.Get<IRequestProductFormManager>().GetRequestProductFormById(requisition))).State);
@@ -50,6 +52,7 @@ public class StoreFormTests(SparePartDatabase db) : IClassFixture<SparePartDatab
         Assert.Equal(new[] { (InventoryOperateTypeEnum.In, 20m, true), (InventoryOperateTypeEnum.Out, 5m, true), (InventoryOperateTypeEnum.LossFactor, 3m, true), (InventoryOperateTypeEnum.PD, 12m, false) },
             rows.OrderBy(x => x.CreationTime).Select(x => (x.OperateType, x.Num, x.IsAccounOf)));
         Assert.All(rows, x => Assert.Equal("齿轮", x.ProductName));
+        Assert.Equal(tenant, rows.Single(x => !x.IsAccounOf).TenantId);
         Assert.Equal(27m, await inventory.GetInventoryByInventory(rows));
     }
 

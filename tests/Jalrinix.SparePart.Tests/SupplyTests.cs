@@ -27,6 +27,8 @@ public class SupplyTests(SparePartDatabase db) : IClassFixture<SparePartDatabase
         Assert.Equal(("001", first.Id, "上海"), (first.SupplierCode, sameName.Id, sameName.SupplierAddress));
         Assert.Equal(("002", "003", byName.Id), (second.SupplierCode, byName.SupplierCode, byNameAgain.Id));
         Assert.Equal(3, await _db.InUowAsync(() => _db.Get<IRepository<Supplier, Guid>>().GetCountAsync()));
+        await _db.InUowAsync(() => _db.Get<IRepository<Supplier, Guid>>().DeleteAsync(x => x.Id == first.Id));
+        Assert.Equal("004", (await _db.InUowAsync(() => suppliers.CreateIfNotContainsAsync("西南阀门"))).SupplierCode);
     }
 
     [Fact]
@@ -61,8 +63,8 @@ public class SupplyTests(SparePartDatabase db) : IClassFixture<SparePartDatabase
     {
         var id = Guid.NewGuid();
         var application = new PurchaseApplay(id, null, "CG001", "采购水泵", 1, null, Guid.NewGuid(), "设备科", 0, 0, 0, 500, null, "高", null, null, null, default, null,
-            new List<PurchaseApplayBusiness> { new(Guid.NewGuid(), null, id, "YW01", "检修", null) },
-            new List<PurchaseApplayItem> { new(Guid.NewGuid(), null, id, Guid.NewGuid(), "水泵", "IS50", 2, 250, 500, null, null, null) });
+            new List<PurchaseApplayBusiness> { new(Guid.NewGuid(), null, id, Guid.NewGuid(), "YW01", "检修", null), new(Guid.NewGuid(), null, id, Guid.NewGuid(), "YW02", "改造", null) },
+            new List<PurchaseApplayItem> { new(Guid.NewGuid(), null, id, Guid.NewGuid(), "P01", "水泵", "IS50", 2, 250, 500, null, null, null, null) });
         var withoutItems = new PurchaseApplay(Guid.NewGuid(), null, "CG002", "空单", 1, null, Guid.NewGuid(), "设备科", 0, 0, 0, 0, null, null, null, null, null, default, null, null, null);
         var recorder = _db.Get<EventRecorder>();
 
@@ -77,7 +79,8 @@ public class SupplyTests(SparePartDatabase db) : IClassFixture<SparePartDatabase
 
         Assert.Equal(("CG001", "设备科"), recorder.Events.OfType<PurchaseFlowableEventData>().Select(x => (x.ApplayNo, x.DepartmentName)).Single());
         var published = recorder.Events.OfType<PurchaseApplayEto>().Single();
-        Assert.Equal((id, "张三", "水泵", "检修"), (published.Id, published.ApplayUserName, published.Items.Single().ProductName, published.Orders.Single().BusinessName));
+        Assert.Equal((id, "张三", "水泵"), (published.Id, published.ApplayUserName, published.Items.Single().ProductName));
+        Assert.Equal(new[] { "改造", "检修" }, published.Orders.Select(x => x.BusinessName).Order());
     }
 
     private async Task<IEnumerable<(Guid, decimal, string)>> WarningsAsync(Guid productId) =>

@@ -34,6 +34,10 @@ public class TagDeviceEventTests(SparePartDatabase db) : IClassFixture<SparePart
         await ChangeProductAsync(productId, p => p.RemoveTag(device.Id));
         Assert.Equal(usage, await UsageAsync(device.Id));
         Assert.Null(await FindDeviceAsync(productId));
+
+        await ChangeProductAsync(productId, p => p.AddTag(device.Id));
+        await ChangeProductAsync(productId, p => p.RemoveTag(device.Id).RemoveTag(spare.Id));
+        Assert.Null(await FindDeviceAsync(productId));
     }
 
     [Fact]

@@ -85,7 +85,9 @@ namespace Extension.DataManager
                     }
                 }
                 //生成字典类编码
-                int.TryParse(levelRule.Split('-')[randNum], out int lenLevel);
+                // Under a parent that fills the last level there is no next length, so the
+                // default length is used.
+                int.TryParse(levelRule.Split('-').ElementAtOrDefault(randNum), out int lenLevel);
                 // The child code is the parent plus the padded count of rows under that parent.
                 // With parent "00102" and 1 existing child under rule "3-2-2", this gives
                 // "0010202".
@@ -130,10 +132,11 @@ namespace Extension.DataManager
             //父节点不为空的情况
             int levelNum = GetCodeLevel(parentCode, levelRule);
             // The child segment must have the length of the level after the parent's level. For
-            // parent length 3 under "3-2-2", that is 2.
-            int.TryParse(levelRule.Split('-')[levelNum], out int lenLevelInt);
+            // parent length 3 under "3-2-2", that is 2. Past the last level there is no length, and
+            // no given code fits.
+            int.TryParse(levelRule.Split('-').ElementAtOrDefault(levelNum), out int lenLevelInt);
 
-            return (code.Length - parentCode.Length) == lenLevelInt;
+            return lenLevelInt > 0 && (code.Length - parentCode.Length) == lenLevelInt;
         }
 
         /// <summary>

@@ -70,6 +70,12 @@ namespace Jalrinix.SparePart.EntityFrameworkCore
             builder.Entity<StoreProductEntity>().HasMany(x => x.WarningSettings).WithOne().HasForeignKey(x => x.ProductId);
             builder.Entity<StoreRoomArea>().HasMany(x => x.ProductCategories).WithOne().HasForeignKey(x => x.RoomAreaId);
 
+            // Codes come from a row count: of two units of work that read the same count, the
+            // second one's save fails here instead of storing the code twice.
+            builder.Entity<StoreProductEntity>().HasIndex(x => x.ProductCode).IsUnique();
+            builder.Entity<Supplier>().HasIndex(x => x.SupplierCode).IsUnique();
+            builder.Entity<FactoryEntity>().HasIndex(x => x.FactoryCode).IsUnique();
+
             foreach (var entityType in builder.Model.GetEntityTypes())
             {
                 entityType.SetTableName(SparePartConsts.DbTablePrefix + entityType.ClrType.Name);

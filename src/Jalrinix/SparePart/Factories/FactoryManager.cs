@@ -1,5 +1,7 @@
 using System;
 using System.Threading.Tasks;
+using Volo.Abp;
+using Volo.Abp.Data;
 using Volo.Abp.Domain.Repositories;
 using Volo.Abp.Domain.Services;
 
@@ -11,18 +13,22 @@ namespace Jalrinix.SparePart.Factories
     public class FactoryManager : DomainService, IFactoryManager
     {
         private readonly IRepository<FactoryEntity, Guid> _factoryRepository;
+        protected IDataFilter<ISoftDelete> SoftDeleteDataFilter => LazyServiceProvider.LazyGetRequiredService<IDataFilter<ISoftDelete>>();
         public FactoryManager(IRepository<FactoryEntity, Guid> factoryRepository)
         {
             _factoryRepository = factoryRepository;
         }
 
         /// <summary>
-        /// 生成厂家编码: the factory count plus one, padded to three digits.
+        /// 生成厂家编码: the factory count plus one, deleted factories included, padded to three digits.
         /// </summary>
         public async Task<string> GenerateCodeAsync()
         {
-            var count = await _factoryRepository.GetCountAsync() + 1;
-            return count.ToString().PadLeft(3, '0');
+            using (SoftDeleteDataFilter.Disable())
+            {
+                var count = await _factoryRepository.GetCountAsync() + 1;
+                return count.ToString().PadLeft(3, '0');
+            }
         }
 
         /// <summary>

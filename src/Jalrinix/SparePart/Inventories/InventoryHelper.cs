@@ -18,64 +18,54 @@ namespace Jalrinix.SparePart.Inventories
             _dataDictionaryManager= dataDictionaryManager;
         }
         /// <summary>
-        /// Creates up to three levels, each with the previous name as its parent, and returns the
-        /// code of the deepest level given. Empty names are skipped. If category2 is empty,
-        /// category3 still looks up category2 as its parent.
+        /// Creates up to three levels, each under the code of the level before it, and returns the
+        /// code of the deepest level given. Empty names are skipped, so with category2 empty,
+        /// category3 goes under category1.
         /// </summary>
         public async Task<string> CreateProductCategoryIfNotIn(string category1, string category2 = "", string category3 = "")
         {
             var code = await AddDicnaryCategory(category1);
             if (!category2.IsNullOrEmpty())
             {
-                code = await AddDicnaryCategory(category2, category1);
+                code = await AddDicnaryCategory(category2, code);
             }
             if (!category3.IsNullOrEmpty())
             {
-                code = await AddDicnaryCategory(category3, category2);
+                code = await AddDicnaryCategory(category3, code);
             }
             return code;
         }
         /// <summary>
-        /// Walks the names from root to leaf, creating any that are missing under the previous
-        /// name, and returns the last code. With no names it returns an empty string.
+        /// Walks the names from root to leaf, creating any that are missing under the code of the
+        /// previous level, and returns the last code. With no names it returns an empty string.
         /// </summary>
         public async Task<string> CreateProductCategoryIfNotIn(params string[] categories)
         {
             var code = "";
-            var parent = "";
             foreach (var category in categories)
             {
-                // Lookup is by name only. If the same name exists under another parent, its code
-                // is reused.
-                var d = await _dataDictionaryManager.FindByCategoryAndName(ProductCategoryCode, category);
+                // Lookup is by name under the previous level's code, so the same name under
+                // another parent is not reused.
+                var d = (await _dataDictionaryManager.QueryDictionaryByParentCode(ProductCategoryCode, code)).FirstOrDefault(x => x.Name == category);
                 if(d is null)
-                    code = await AddDicnaryCategory(category,parent);
+                    code = await AddDicnaryCategory(category,code);
                 else
                     code = d.Code;
-                parent = category;
             }
             return code;
         }
         /// <summary>
-        /// The parent is found by name. If it is not found, parentCode becomes null and the entry
-        /// is checked and added with no parent code.
+        /// The parent is given by its code; an empty one files the entry at the top level. An
+        /// entry of this name under that parent is reused, else one is added there.
         /// </summary>
-        private async Task<string> AddDicnaryCategory(string name, string parent = "")
+        private async Task<string> AddDicnaryCategory(string name, string parentCode = "")
         {
-            var parentCode = "";
-            if (!parent.IsNullOrEmpty())
-            {
-                var d = await _dataDictionaryManager.FindByCategoryAndName(ProductCategoryCode, parent);
-                parentCode = d?.Code;
-            }
-
-            if (!await _dataDictionaryManager.DictionaryHasInAsync(ProductCategoryCode, name, parentCode))
+            var d = (await _dataDictionaryManager.QueryDictionaryByParentCode(ProductCategoryCode, parentCode)).FirstOrDefault(x => x.Name == name);
+            if (d is null)
             {
                 return await _dataDictionaryManager.AddDictionaryAndGetCodeAsync(ProductCategoryCode, name, "", "", true,false, parentCode);
             }
-            // The entry already exists, so its code is looked up by name alone, which may not be
-            // the one under this parent.
-            return (await _dataDictionaryManager.FindByCategoryAndName(ProductCategoryCode, name))?.Code;
+            return d.Code;
         }
     }
 }

@@ -34,8 +34,7 @@ public class ProductEntityChangedEventHandler : ILocalEventHandler<EntityChanged
             return;
         }
 
-        // A product with no tags leaves any existing device record untouched; only a tagged
-        // product without the device tag has it removed.
+        // A product without the device tag, or with no tags at all, has its device record removed.
         if (eventData.Entity.Tags.Any())
         {
             var tags = await _tagRepository.GetListAsync(x => eventData.Entity.Tags.Select(t => t.TagId).Contains(x.Id));
@@ -48,6 +47,10 @@ public class ProductEntityChangedEventHandler : ILocalEventHandler<EntityChanged
                 return;
             }
 
+            await _productDeviceManager.DeleteByProductAsync(eventData.Entity.Id);
+        }
+        else
+        {
             await _productDeviceManager.DeleteByProductAsync(eventData.Entity.Id);
         }
     }

@@ -103,7 +103,7 @@ namespace Jalrinix.SparePart.Products
             {
                 // Example: count 130, max 100 gives 0.30, which is Middle.
                 var temp = Math.Round(Convert.ToDouble(CurrentCount - MaxLimit) / Convert.ToDouble(MaxLimit), 2);
-                if (temp > 0 && temp <= LevelStep)
+                if (temp >= 0 && temp <= LevelStep)
                     Level = ProductWarningLevel.Lower;
                 if (temp > LevelStep && temp <= (LevelStep * 2))
                     Level = ProductWarningLevel.Middle;
@@ -118,7 +118,7 @@ namespace Jalrinix.SparePart.Products
             {
                 // Example: count 4, min 10 gives 0.60, which is High.
                 var temp = Math.Round(Convert.ToDouble(MinLimit - CurrentCount) / Convert.ToDouble(MinLimit), 2);
-                if (temp > 0 && temp <= LevelStep)
+                if (temp >= 0 && temp <= LevelStep)
                     Level = ProductWarningLevel.Lower;
                 if (temp > LevelStep && temp <= (LevelStep * 2))
                     Level = ProductWarningLevel.Middle;

@@ -51,14 +51,11 @@ namespace Jalrinix.SparePart.Purchase
 
         protected PurchaseApplayBusiness() { }
 
-        /// <summary>
-        /// BusinessId is not a constructor parameter. It stays Guid.Empty unless set afterwards, so
-        /// all links made only through this constructor share the same key part.
-        /// </summary>
         public PurchaseApplayBusiness(
             Guid id,
             Guid? tenantId,
             Guid applayId,
+            Guid businessId,
             string businessNo,
             string businessName,
             string remark
@@ -66,6 +63,7 @@ namespace Jalrinix.SparePart.Purchase
         {
             TenantId = tenantId;
             ApplayId = applayId;
+            BusinessId = businessId;
             BusinessNo = businessNo;
             BusinessName = businessName;
             Remark = remark;

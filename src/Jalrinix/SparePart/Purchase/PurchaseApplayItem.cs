@@ -89,21 +89,19 @@ namespace Jalrinix.SparePart.Purchase
 
         protected PurchaseApplayItem() { }
 
-        /// <summary>
-        /// ProductNo and DeviceNo are not constructor parameters and stay null unless set
-        /// afterwards. They are still copied into the distributed event.
-        /// </summary>
         public PurchaseApplayItem(
             Guid id,
             Guid? tenantId,
             Guid applayId,
             Guid productId,
+            string productNo,
             string productName,
             string productSpec,
             decimal applayNumber,
             decimal productPrice,
             decimal totalAmount,            
             Guid? deviceId,
+            string deviceNo,
             string deviceName,            
             string remark
         ) : base(id)
@@ -111,12 +109,14 @@ namespace Jalrinix.SparePart.Purchase
             TenantId = tenantId;
             ApplayId = applayId;
             ProductId = productId;
+            ProductNo = productNo;
             ProductName = productName;
             ProductSpec = productSpec;
             ApplayNumber = applayNumber;
             ProductPrice = productPrice;
             TotalAmount = totalAmount;
             DeviceId = deviceId;
+            DeviceNo = deviceNo;
             DeviceName = deviceName;
             // All amounts are decimal(18,2), so values are stored rounded to two places.
             Remark = remark;            

@@ -73,8 +73,8 @@ namespace Jalrinix.SparePart.RequestProductForms
             }
             else
             {
-                // Edit path: only the form's AcceptUser and the quantities of existing items can
-                // change here.
+                // Edit path: only the form's AcceptUser, the quantities of existing items and new
+                // items can change here.
                 var requestProductForm = await _requestProductFormRepository.FirstOrDefaultAsync(x => x.Id == input.Id);
                 //申请单ID 不存在则新建
                 if (requestProductForm == null)
@@ -102,8 +102,15 @@ namespace Jalrinix.SparePart.RequestProductForms
                         if (item.Num > 0)
                         {
                             // An existing item is matched by ProductSkuId, ProductId and form id
-                            // together. Items are never inserted or removed on edit.
+                            // together; an item with no match is added to the form. Items are
+                            // never removed on edit.
                             var goodsReceiveFromItem = await _requestProductFormItemRepository.FirstOrDefaultAsync(m => m.ProductSkuId == item.ProductSkuId && m.ProductId == item.ProductId && m.RequestProductFormId == requestProductForm.Id);
+                            if (goodsReceiveFromItem == null)
+                            {
+                                item.RequestProductFormId = requestProductForm.Id;
+                                await _requestProductFormItemRepository.InsertAsync(item);
+                                continue;
+                            }
                             goodsReceiveFromItem.Num = item.Num;
                             await _requestProductFormItemRepository.UpdateAsync(goodsReceiveFromItem);
                         }

@@ -154,6 +154,7 @@ namespace Jalrinix.SparePart.StoreFroms
                 inventoryCheck.Num = item.Num;
                 inventoryCheck.ProductId = item.ProductId;
                 inventoryCheck.ProductName = item.ProductName;
+                inventoryCheck.TenantId = input.TenantId;
                 // The PD row has IsAccounOf false, so the next count starts from this counted
                 // figure.
                 await CreateOrEditInventory(inventoryCheck);
@@ -224,8 +225,9 @@ namespace Jalrinix.SparePart.StoreFroms
         }
 
         /// <summary>
-        /// Inserts a new row with a fresh Guid, copying the listed fields. The input object itself
-        /// is not tracked on insert.
+        /// Inserts a new row with a fresh Guid, copying the listed fields, and saves it at once, so
+        /// that a later line of the same stock check reads it. The input object itself is not
+        /// tracked on insert.
         /// </summary>
         public async Task CreateOrEditInventory(InventoryEntity input)
         {
@@ -247,7 +249,7 @@ namespace Jalrinix.SparePart.StoreFroms
                     OperationTime = input.OperationTime,
                     OperatorId = input.OperatorId,
                     OperatorName = input.OperatorName
-                });
+                }, true);
             }
         }
         /// <summary>
@@ -258,7 +260,10 @@ namespace Jalrinix.SparePart.StoreFroms
         public async Task<Guid> GetToRoomIdByStoreFromId(Guid storeFromId)
         {
             StoreFormEntity storeFromData = await _storeFormRepository.FirstOrDefaultAsync(m=>m.Batch==storeFromId.ToString()&&m.FormType== StoreFormOperateTypeEnum.SHUsein);
-            return (await _storeFormItemRepository.GetQueryableAsync()).Where(m => m.FormId == storeFromData.Id).FirstOrDefault().RoomId;
+            // Guid.Empty when there is no such form or it has no items.
+            if (storeFromData == null)
+                return Guid.Empty;
+            return (await _storeFormItemRepository.GetQueryableAsync()).Where(m => m.FormId == storeFromData.Id).FirstOrDefault()?.RoomId ?? Guid.Empty;
 
         }
         /// <summary>

@@ -4,6 +4,8 @@ using Volo.Abp.Domain.Services;
 using Volo.Abp.Domain.Repositories;
 using System.Linq;
 using Extension.DataManager;
+using Volo.Abp;
+using Volo.Abp.Data;
 
 namespace Jalrinix.SparePart.Suppliers
 {
@@ -13,6 +15,7 @@ namespace Jalrinix.SparePart.Suppliers
     public class SupplierManager : DomainService, ISupplierManager
     {
         private readonly IRepository<Supplier, Guid> _supplierRepository;
+        protected IDataFilter<ISoftDelete> SoftDeleteDataFilter => LazyServiceProvider.LazyGetRequiredService<IDataFilter<ISoftDelete>>();
         public SupplierManager(IRepository<Supplier, Guid> supplierRepository)
         {
             _supplierRepository = supplierRepository;
@@ -24,12 +27,15 @@ namespace Jalrinix.SparePart.Suppliers
         /// <returns></returns>
         public async Task<string> GenerateCodeAsync()
         {
-            // The next code is the supplier count plus one. Two creates at the same time can get
-            // the same code, and codes from soft-deleted rows are not counted if the repository
-            // filters them out.
-            var count = await _supplierRepository.GetCountAsync()+1;
-            // Codes are padded to at least 3 digits: 7 gives "007" and 1234 gives "1234".
-            return (count.ToString() ?? "").PadLeft(3, '0');
+            // The next code is the supplier count plus one, soft-deleted suppliers included so that
+            // no code is given twice. Of two creates at the same time, the second fails to save
+            // the same code.
+            using (SoftDeleteDataFilter.Disable())
+            {
+                var count = await _supplierRepository.GetCountAsync()+1;
+                // Codes are padded to at least 3 digits: 7 gives "007" and 1234 gives "1234".
+                return (count.ToString() ?? "").PadLeft(3, '0');
+            }
         }
 
         /// <summary>

@@ -17,8 +17,8 @@ namespace SparePart.Application.Importing
 
         /// <summary>
         /// Walks the chain of one to three levels top-down and returns the code of the deepest
-        /// non-empty level. Each level is created under the name before it, so category3 is ignored
-        /// as a child of an empty category2 only if category3 itself is empty.
+        /// non-empty level. Each level is created under the code of the level before it, so with
+        /// category2 empty, category3 goes under category1.
         /// </summary>
         public async Task<string> CreateProductCategoryIfNotIn(string category1,string category2 = "",string category3 = "")
         {
@@ -28,13 +28,11 @@ namespace SparePart.Application.Importing
 
             if (!category2.IsNullOrEmpty())
             {
-                returnCode = await AddDicnaryCategory(category2, category1);
+                returnCode = await AddDicnaryCategory(category2, returnCode);
             }
             if (!category3.IsNullOrEmpty())
             {
-                // Parent is looked up by category2's name, so if category2 is empty, category3 is
-                // added at the top level.
-                returnCode = await AddDicnaryCategory(category3, category2);
+                returnCode = await AddDicnaryCategory(category3, returnCode);
             }
             return returnCode;
         }
@@ -47,22 +45,18 @@ namespace SparePart.Application.Importing
         public async Task<string> CreateProductCategoryIfNotIn(params string[] categories)
         {
             var returnCode = "";
-            var nextParent = "";
             foreach (var category in categories)
             {
-                // Lookup is by name within the category only and does not check the parent, so a
-                // name already used under another parent is reused, not created again.
-                var partsCategory = await _dataDictionaryManager.FindByCategoryAndName(ProductCategoryCode, category);
+                // Lookup is by name under the previous level's code, so a name already used under
+                // another parent is not reused.
+                var partsCategory = (await _dataDictionaryManager.QueryDictionaryByParentCode(ProductCategoryCode, returnCode)).FirstOrDefault(x => x.Name == category);
                 if(partsCategory == null)
                 { 
-                  returnCode=  await AddDicnaryCategory(category,nextParent);
+                  returnCode=  await AddDicnaryCategory(category,returnCode);
                 }else
                 {
                     returnCode = partsCategory.Code;
                 }
-                // The parent is passed on by name, not by code, and the lookup depends on
-                // dictionary names being unique.
-                nextParent = category;
             }
             return returnCode;
         }
@@ -70,24 +64,18 @@ namespace SparePart.Application.Importing
         /// 向字典表中添加分类
         /// </summary>
         /// <param name="name">分类名称</param>
-        /// <param name="parent">上一级的名称，如{大类}/小类，上一级分类名称没有可以不填。字典里名称必须是uniq</param>
+        /// <param name="parentCode">上一级的编码，上一级分类没有可以不填</param>
         /// <returns></returns>
-        private async Task<string> AddDicnaryCategory(string name,string parent="")
+        private async Task<string> AddDicnaryCategory(string name,string parentCode="")
         {
-            var parentCode = "";
-            if (!parent.IsNullOrEmpty()) { 
-            var parentCategory = await _dataDictionaryManager.FindByCategoryAndName(ProductCategoryCode, parent);
-                parentCode = parentCategory?.Code;
-            }
-            // The existence check is scoped to the parent code, but the fallback lookup below is
-            // by name alone.
-            if (!await _dataDictionaryManager.DictionaryHasInAsync(ProductCategoryCode, name, parentCode))
+            // An entry of this name under this parent is reused, else one is added there.
+            var partsCategory = (await _dataDictionaryManager.QueryDictionaryByParentCode(ProductCategoryCode, parentCode)).FirstOrDefault(x => x.Name == name);
+            if (partsCategory == null)
             {
                 return await _dataDictionaryManager.AddDictionaryAndGetCodeAsync(ProductCategoryCode, name, "", "", true, false,
                     parentCode);
             }
-            var partsCategory = await _dataDictionaryManager.FindByCategoryAndName(ProductCategoryCode, name);
-            return partsCategory?.Code;
+            return partsCategory.Code;
         }
     }
 }

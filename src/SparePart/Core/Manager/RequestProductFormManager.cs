@@ -85,12 +85,18 @@ namespace SparePart.Core.Manager
                     }
                     foreach (var item in itemInput)
                     {
-                        // Lines with Num of 0 or less are skipped. An edit only changes the
-                        // quantity of lines matched by form, SKU and product; it never adds or
-                        // removes lines.
+                        // Lines with Num of 0 or less are skipped. An edit changes the quantity
+                        // of lines matched by form, SKU and product and adds the lines with no
+                        // match; it never removes lines.
                         if (item.Num > 0)
                         {
                             var requestProductFormItemEntity = await _requestProductFormItemRepository.FirstOrDefaultAsync(m => m.RequestProductFormId == requestProductForm.Id && m.ProductSkuId == item.ProductSkuId && m.ProductId == item.ProductId);
+                            if (requestProductFormItemEntity == null)
+                            {
+                                item.RequestProductFormId = requestProductForm.Id;
+                                await _requestProductFormItemRepository.InsertAsync(item);
+                                continue;
+                            }
                             requestProductFormItemEntity.Num = item.Num;
                             await _requestProductFormItemRepository.UpdateAsync(requestProductFormItemEntity);
                         }

@@ -93,7 +93,8 @@ namespace SparePart.Core.Manager
         }
         public async Task CreateOrEditInventory(InventoryEntity input)
         {
-            // New rows get a fresh Guid and a field-by-field copy of the input.
+            // New rows get a fresh Guid and a field-by-field copy of the input, and are saved at
+            // once, so that a later line of the same stock check reads them.
             if (input.Id == Guid.Empty)
             {
                 await _inventoryRepository.InsertAsync(new InventoryEntity(Guid.NewGuid())
@@ -108,7 +109,7 @@ namespace SparePart.Core.Manager
                     OperationTime = input.OperationTime,
                     OperatorId = input.OperatorId,
                     OperatorName = input.OperatorName
-                });
+                }, true);
             }
             else
             {
@@ -198,8 +199,7 @@ namespace SparePart.Core.Manager
                     await _inventoryRepository.UpdateAsync(item2);
                 }
                 // This open CheckIncome row sets the counted quantity as the new starting point.
-                // After counting 9, GetInventoryByProductId returns 9. No tenant or operator is
-                // set on it.
+                // After counting 9, GetInventoryByProductId returns 9. No operator is set on it.
                 await CreateOrEditInventory(new InventoryEntity()
                 {
                     Batch = input.Batch,
@@ -207,7 +207,8 @@ namespace SparePart.Core.Manager
                     OperateType = InventoryOperateTypeEnum.CheckIncome,
                     Num = item.Num,
                     ProductId = item.ProductId,
-                    ProductName = item.ProductName
+                    ProductName = item.ProductName,
+                    TenantId = input.TenantId
                 }) ;
             }
         }
@@ -217,8 +218,11 @@ namespace SparePart.Core.Manager
         {
             // Finds the CheckTransfer form whose Batch is the given Id and returns the room of its
             // first line.
+            // Guid.Empty when there is no such form or it has no lines.
             var storeFromData = await _storeFormRepository.FirstOrDefaultAsync(m=>m.Batch==storeFromId.ToString() && m.FormType== StoreFormOperateTypeEnum.CheckTransfer);
-            return  (await _storeFormItemRepository.GetQueryableAsync()).Where(m=>m.FormId==storeFromData.Id).FirstOrDefault().RoomId;
+            if (storeFromData == null)
+                return Guid.Empty;
+            return  (await _storeFormItemRepository.GetQueryableAsync()).Where(m=>m.FormId==storeFromData.Id).FirstOrDefault()?.RoomId ?? Guid.Empty;
         }
         public List<string> GetStringArr(string dataString, params char[] splitChars)
         {

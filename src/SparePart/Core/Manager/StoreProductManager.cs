@@ -101,9 +101,9 @@ public class StoreProductManager : DomainService, IStoreProductManager
                 TenantId = input.TenantId
             };
             // The product code is taken before insert, so the provider counts rows that do not
-            // include this new product.
+            // include this new product. The insert is saved at once, so the next one's count does.
             entity.SetProductCode(await _productCodeProvider.NextAsync(entity));
-            await _storeProductRepository.InsertAsync(entity);
+            await _storeProductRepository.InsertAsync(entity, true);
         }
         else
         {

@@ -106,10 +106,10 @@ namespace Jalrinix.SparePart.Products.ProductWarnings
                 // example, MaxLimit 50 with CurrentCount 61 gives 11/50 = 0.22, which is Level2.
                 // If MaxLimit is 0, the division gives infinity (or NaN when the count is also 0).
                 var percentage = Math.Round(Convert.ToDouble(CurrentCount - MaxLimit) / Convert.ToDouble(MaxLimit), 2);
-                // The bands are open below and closed above, in steps of LevelStep: (0, 0.2] is
+                // The bands are closed above, in steps of LevelStep: [0, 0.2] is
                 // Level1, up to Level5 above 0.8. A ratio that rounds to 0.00, such as 1 over a
-                // limit of 500, matches no band and leaves Level unchanged.
-                if (percentage > 0 && percentage <= LevelStep)
+                // limit of 500, is still Level1.
+                if (percentage >= 0 && percentage <= LevelStep)
                     Level = ProductWarningLevel.Level1;
                 if (percentage > LevelStep && percentage <= LevelStep * 2)
                     Level = ProductWarningLevel.Level2;
@@ -125,7 +125,7 @@ namespace Jalrinix.SparePart.Products.ProductWarnings
                 // This mirrors the above-maximum case, measured against MinLimit. MinLimit 10 with
                 // CurrentCount 3 gives 0.7, which is Level4.
                 var percentage = Math.Round(Convert.ToDouble(MinLimit - CurrentCount) / Convert.ToDouble(MinLimit), 2);
-                if (percentage > 0 && percentage <= LevelStep)
+                if (percentage >= 0 && percentage <= LevelStep)
                     Level = ProductWarningLevel.Level1;
                 if (percentage > LevelStep && percentage <= LevelStep * 2)
                     Level = ProductWarningLevel.Level2;

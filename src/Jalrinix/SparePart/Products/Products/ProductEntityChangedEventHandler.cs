@@ -55,6 +55,10 @@ namespace Jalrinix.SparePart.Products.Products
                         await _productDeviceManager.DeleteByProductAsync(eventData.Entity.Id);
                     }
                 }
+                else
+                {
+                    await _productDeviceManager.DeleteByProductAsync(eventData.Entity.Id);
+                }
             }
         }
     }

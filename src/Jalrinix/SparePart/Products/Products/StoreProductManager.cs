@@ -60,9 +60,9 @@ namespace Jalrinix.SparePart.Products.Products
                     TenantId = input.TenantId
                 };
                 // The code is taken before the insert, so the count the provider reads does not
-                // yet include this entity.
+                // yet include this entity. The insert is saved at once, so the next one's count does.
                 entity.SetProductCode(await _productCodeProvider.NextAsync(entity));
-                await _storeProductRepository.InsertAsync(entity);
+                await _storeProductRepository.InsertAsync(entity, true);
             }
             else
             {
