@@ -20,11 +20,11 @@ namespace Extension.DataManager
         /// <summary>
         /// 构造函数
         /// </summary>
-        /// <param name="dictionaryService"></param>
+        /// <param name="dictionaryRepository"></param>
         /// <param name="categoryRepository"></param>
-        public DataDictionaryHelper(IRepository<DataDictionary, System.Guid> dictionaryService, IRepository<DataDictionaryCategory, System.Guid> categoryRepository)
+        public DataDictionaryHelper(IRepository<DataDictionary, System.Guid> dictionaryRepository, IRepository<DataDictionaryCategory, System.Guid> categoryRepository)
         {
-            _dictionaryRepository = dictionaryService;
+            _dictionaryRepository = dictionaryRepository;
             _categoryRepository = categoryRepository;
         }
 
@@ -53,7 +53,7 @@ namespace Extension.DataManager
             //等级数
             var level = levelRule.Split('-').Length;
             //数据条数
-            var dateCount = _dictionaryRepository.GetQueryableAsync().Result
+            var rowCount = _dictionaryRepository.GetQueryableAsync().Result
                 .Where(m => m.CategoryCode == categoryCode)
                 .WhereIf(!parentCode.IsNullOrEmpty(), m => m.ParentCode == parentCode).Count();
 
@@ -65,33 +65,33 @@ namespace Extension.DataManager
                 // The root code is the row count plus one, padded to the first level length. For
                 // rule "3-2-2" with 4 rows this gives "005". A length of 0 or one that cannot be
                 // parsed falls back to 3.
-                code = ((dateCount + 1).ToString() ?? "").PadLeft(lenLevel == 0 ? DefaultLevelLen : lenLevel, '0');
+                code = (rowCount + 1).ToString().PadLeft(lenLevel == 0 ? DefaultLevelLen : lenLevel, '0');
             }
             else //如果选择了父节点，则生成子级节点的编码
             {
-                var firstLen = 0;
-                var randNum = 0;
+                var parentLength = 0;
+                var parentLevel = 0;
                 // This finds which level the parent code fills by summing level lengths until they
-                // equal its length. For "3-2-2", a parent of length 5 gives randNum 2.
+                // equal its length. For "3-2-2", a parent of length 5 gives parentLevel 2.
                 for (int i = 1; i <= level; i++)
                 {
-                    int.TryParse(levelRule.Split('-')[i - 1], out int t_Mlevel);
-                    firstLen += t_Mlevel;
+                    int.TryParse(levelRule.Split('-')[i - 1], out int levelLength);
+                    parentLength += levelLength;
 
-                    if (parentCode.Length == firstLen)
+                    if (parentCode.Length == parentLength)
                     {
-                        randNum = i;
+                        parentLevel = i;
                         break;
                     }
                 }
                 //生成字典类编码
                 // Under a parent that fills the last level there is no next length, so the
                 // default length is used.
-                int.TryParse(levelRule.Split('-').ElementAtOrDefault(randNum), out int lenLevel);
+                int.TryParse(levelRule.Split('-').ElementAtOrDefault(parentLevel), out int lenLevel);
                 // The child code is the parent plus the padded count of rows under that parent.
                 // With parent "00102" and 1 existing child under rule "3-2-2", this gives
                 // "0010202".
-                code = parentCode + ((dateCount + 1).ToString() ?? "").PadLeft(lenLevel == 0 ? DefaultLevelLen : lenLevel, '0');
+                code = parentCode + (rowCount + 1).ToString().PadLeft(lenLevel == 0 ? DefaultLevelLen : lenLevel, '0');
             }
             return code;
         }
@@ -152,12 +152,12 @@ namespace Extension.DataManager
             // Stays 0 when the code length matches no cumulative level sum, so the caller then
             // reads the first level's length.
             var returnLevel = 0;
-            string[] strTemp = levelRule.Split('-');
-            var levelNum = strTemp.Length;
+            string[] levels = levelRule.Split('-');
+            var levelNum = levels.Length;
             for (int i = 1; i <= levelNum; i++)
             {
-                int.TryParse(strTemp[i - 1], out int t_Mlevel);
-                len += t_Mlevel;
+                int.TryParse(levels[i - 1], out int levelLength);
+                len += levelLength;
 
                 if (code.Length == len)
                 {

@@ -24,11 +24,11 @@ namespace Extension.DataManager
         /// <summary>
         /// 构造函数
         /// </summary>
-        /// <param name="dictionaryService"></param>
+        /// <param name="dictionaryRepository"></param>
         /// <param name="helper"></param>
-        public DataDictionaryManager(IRepository<DataDictionary, Guid> dictionaryService, DataDictionaryHelper helper)
+        public DataDictionaryManager(IRepository<DataDictionary, Guid> dictionaryRepository, DataDictionaryHelper helper)
         {
-            _dictionaryRepository = dictionaryService;
+            _dictionaryRepository = dictionaryRepository;
             _helper = helper;
         }
 

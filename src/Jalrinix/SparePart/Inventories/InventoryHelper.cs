@@ -24,14 +24,14 @@ namespace Jalrinix.SparePart.Inventories
         /// </summary>
         public async Task<string> CreateProductCategoryIfNotIn(string category1, string category2 = "", string category3 = "")
         {
-            var code = await AddDicnaryCategory(category1);
+            var code = await AddDictionaryCategory(category1);
             if (!category2.IsNullOrEmpty())
             {
-                code = await AddDicnaryCategory(category2, code);
+                code = await AddDictionaryCategory(category2, code);
             }
             if (!category3.IsNullOrEmpty())
             {
-                code = await AddDicnaryCategory(category3, code);
+                code = await AddDictionaryCategory(category3, code);
             }
             return code;
         }
@@ -46,11 +46,11 @@ namespace Jalrinix.SparePart.Inventories
             {
                 // Lookup is by name under the previous level's code, so the same name under
                 // another parent is not reused.
-                var d = (await _dataDictionaryManager.QueryDictionaryByParentCode(ProductCategoryCode, code)).FirstOrDefault(x => x.Name == category);
-                if(d is null)
-                    code = await AddDicnaryCategory(category,code);
+                var entry = (await _dataDictionaryManager.QueryDictionaryByParentCode(ProductCategoryCode, code)).FirstOrDefault(x => x.Name == category);
+                if(entry is null)
+                    code = await AddDictionaryCategory(category,code);
                 else
-                    code = d.Code;
+                    code = entry.Code;
             }
             return code;
         }
@@ -58,14 +58,14 @@ namespace Jalrinix.SparePart.Inventories
         /// The parent is given by its code; an empty one files the entry at the top level. An
         /// entry of this name under that parent is reused, else one is added there.
         /// </summary>
-        private async Task<string> AddDicnaryCategory(string name, string parentCode = "")
+        private async Task<string> AddDictionaryCategory(string name, string parentCode = "")
         {
-            var d = (await _dataDictionaryManager.QueryDictionaryByParentCode(ProductCategoryCode, parentCode)).FirstOrDefault(x => x.Name == name);
-            if (d is null)
+            var entry = (await _dataDictionaryManager.QueryDictionaryByParentCode(ProductCategoryCode, parentCode)).FirstOrDefault(x => x.Name == name);
+            if (entry is null)
             {
                 return await _dataDictionaryManager.AddDictionaryAndGetCodeAsync(ProductCategoryCode, name, "", "", true,false, parentCode);
             }
-            return d.Code;
+            return entry.Code;
         }
     }
 }

@@ -22,17 +22,17 @@ namespace SparePart.Application.Importing
         /// </summary>
         public async Task<string> CreateProductCategoryIfNotIn(string category1,string category2 = "",string category3 = "")
         {
-            // The first level always goes through AddDicnaryCategory, so an empty category1 is
+            // The first level always goes through AddDictionaryCategory, so an empty category1 is
             // still passed on as a name.
-            var returnCode = await AddDicnaryCategory(category1);
+            var returnCode = await AddDictionaryCategory(category1);
 
             if (!category2.IsNullOrEmpty())
             {
-                returnCode = await AddDicnaryCategory(category2, returnCode);
+                returnCode = await AddDictionaryCategory(category2, returnCode);
             }
             if (!category3.IsNullOrEmpty())
             {
-                returnCode = await AddDicnaryCategory(category3, returnCode);
+                returnCode = await AddDictionaryCategory(category3, returnCode);
             }
             return returnCode;
         }
@@ -52,7 +52,7 @@ namespace SparePart.Application.Importing
                 var partsCategory = (await _dataDictionaryManager.QueryDictionaryByParentCode(ProductCategoryCode, returnCode)).FirstOrDefault(x => x.Name == category);
                 if(partsCategory == null)
                 { 
-                  returnCode=  await AddDicnaryCategory(category,returnCode);
+                  returnCode=  await AddDictionaryCategory(category,returnCode);
                 }else
                 {
                     returnCode = partsCategory.Code;
@@ -66,7 +66,7 @@ namespace SparePart.Application.Importing
         /// <param name="name">分类名称</param>
         /// <param name="parentCode">上一级的编码，上一级分类没有可以不填</param>
         /// <returns></returns>
-        private async Task<string> AddDicnaryCategory(string name,string parentCode="")
+        private async Task<string> AddDictionaryCategory(string name,string parentCode="")
         {
             // An entry of this name under this parent is reused, else one is added there.
             var partsCategory = (await _dataDictionaryManager.QueryDictionaryByParentCode(ProductCategoryCode, parentCode)).FirstOrDefault(x => x.Name == name);
