@@ -53,8 +53,7 @@ namespace Jalrinix.SparePart.Inventories
              var outNum = (await _inventoryRepository.GetQueryableAsync()).Where(x => x.ProductId == input
                          && x.IsAccounOf == false
                          && (x.OperateType == InventoryOperateTypeEnum.OutForm || x.OperateType == InventoryOperateTypeEnum.OutFormCancl)).Sum(x => x.Num);//出库数量
-             decimal InventoryNum = inNum - outNum ;
-             return InventoryNum;
+             return inNum - outNum;
         }
 
         /// <summary>
@@ -66,9 +65,8 @@ namespace Jalrinix.SparePart.Inventories
         {
             var inNum = input.Where(x => x.OperateType == InventoryOperateTypeEnum.Storage || x.OperateType == InventoryOperateTypeEnum.InFormCancl || x.OperateType == InventoryOperateTypeEnum.RappingIn).Sum(x => x.Num);//进库数量
             var outNum = input.Where(x => x.OperateType == InventoryOperateTypeEnum.OutForm || x.OperateType == InventoryOperateTypeEnum.OutFormCancl).Sum(x => x.Num);//出库数量
-            decimal InventoryNum = inNum - outNum ;
             await Task.CompletedTask;
-            return InventoryNum;
+            return inNum - outNum;
         }
     }
 }

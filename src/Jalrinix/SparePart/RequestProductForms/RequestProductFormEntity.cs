@@ -1,7 +1,12 @@
 using Volo.Abp.Domain.Entities;
 using System;
 using System.Collections.Generic;
-using System.ComponentModel.DataAnnotations.Schema;using Jalrinix.SparePart.Purchase;using SparePart.Core;using Volo.Abp.Domain.Entities.Auditing;using Volo.Abp.MultiTenancy;using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using Jalrinix.SparePart.Purchase;
+using SparePart.Core;
+using Volo.Abp.Domain.Entities.Auditing;
+using Volo.Abp.MultiTenancy;
+using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using Microsoft.EntityFrameworkCore;
 

@@ -104,15 +104,15 @@ namespace Jalrinix.SparePart.RequestProductForms
                             // An existing item is matched by ProductSkuId, ProductId and form id
                             // together; an item with no match is added to the form. Items are
                             // never removed on edit.
-                            var goodsReceiveFromItem = await _requestProductFormItemRepository.FirstOrDefaultAsync(m => m.ProductSkuId == item.ProductSkuId && m.ProductId == item.ProductId && m.RequestProductFormId == requestProductForm.Id);
-                            if (goodsReceiveFromItem == null)
+                            var existingItem = await _requestProductFormItemRepository.FirstOrDefaultAsync(m => m.ProductSkuId == item.ProductSkuId && m.ProductId == item.ProductId && m.RequestProductFormId == requestProductForm.Id);
+                            if (existingItem == null)
                             {
                                 item.RequestProductFormId = requestProductForm.Id;
                                 await _requestProductFormItemRepository.InsertAsync(item);
                                 continue;
                             }
-                            goodsReceiveFromItem.Num = item.Num;
-                            await _requestProductFormItemRepository.UpdateAsync(goodsReceiveFromItem);
+                            existingItem.Num = item.Num;
+                            await _requestProductFormItemRepository.UpdateAsync(existingItem);
                         }
                     }
                 }
@@ -196,8 +196,7 @@ namespace Jalrinix.SparePart.RequestProductForms
                 // Counts only forms of the same type created on today's date by Clock.Now, so each
                 // type has its own daily sequence.
                 query = query.Where(r => r.FormType == type).Where(m => m.CreationTime.Date == Clock.Now.Date);
-                var count = await AsyncExecuter.CountAsync(query);
-                return count;
+                return await AsyncExecuter.CountAsync(query);
             } 
         }
 
@@ -211,7 +210,7 @@ namespace Jalrinix.SparePart.RequestProductForms
             // The sequence is today's count plus one, padded to four digits. For example, 7
             // existing forms gives "0008". Past 9999 the number grows to five digits rather than
             // being cut.
-            string nowStr = (await GetCountByCurrentDateAsync(entity.FormType) + 1).ToString().PadLeft(4, '0');
+            string code = (await GetCountByCurrentDateAsync(entity.FormType) + 1).ToString().PadLeft(4, '0');
 
             // The prefix depends on the form type, and the date part is yyyyMMdd. For example, the
             // 8th OUT_STOCK form on 2024-03-05 becomes WLSL_20240305_0008.
@@ -220,17 +219,17 @@ namespace Jalrinix.SparePart.RequestProductForms
                 case RequestFormTypeEnum.OUT_STOCK:
                     // The date here comes from DateTime.Now, while the count uses Clock.Now. These
                     // must agree for the date and the sequence to describe the same day.
-                    nowStr = $"WLSL_{DateTime.Now.ToString("yyyyMMdd")}_{nowStr}";
+                    code = $"WLSL_{DateTime.Now.ToString("yyyyMMdd")}_{code}";
                     break;
                 case RequestFormTypeEnum.RETURN:
-                    nowStr = $"YKSL_{DateTime.Now.ToString("yyyyMMdd")}_{nowStr}";
+                    code = $"YKSL_{DateTime.Now.ToString("yyyyMMdd")}_{code}";
                     break;
                 case RequestFormTypeEnum.BORROW:
-                    nowStr = $"JYSL_{DateTime.Now.ToString("yyyyMMdd")}_{nowStr}";
+                    code = $"JYSL_{DateTime.Now.ToString("yyyyMMdd")}_{code}";
                     break;
             }
 
-            entity.SetCode(nowStr);
+            entity.SetCode(code);
         }
 
         /// <summary>

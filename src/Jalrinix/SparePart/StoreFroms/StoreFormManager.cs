@@ -119,13 +119,13 @@ namespace Jalrinix.SparePart.StoreFroms
                 // The query runs before this line's own movements are written, so the new gap and
                 // PD rows are not part of the book quantity.
                 var inventoryAccounOfs = (await _inventoryRepository.GetQueryableAsync()).Where(x => x.IsAccounOf == false && x.ProductId == item.ProductId).ToList();
-                // tempNum is the book quantity minus the counted quantity. Book 10 and counted 7
+                // difference is the book quantity minus the counted quantity. Book 10 and counted 7
                 // gives 3; book 5 and counted 8 gives -3.
-                decimal tempNum = await _inventoryManager.GetInventoryByInventory(inventoryAccounOfs) - item.Num;
+                decimal difference = await _inventoryManager.GetInventoryByInventory(inventoryAccounOfs) - item.Num;
                 // The type stays Error unless the book exceeds the count. A zero gap is also
                 // written as Error, with Num 0.
                 InventoryOperateTypeEnum type = InventoryOperateTypeEnum.Error;
-                if (tempNum > 0)
+                if (difference > 0)
                 {
                     type = InventoryOperateTypeEnum.LossFactor;
                 }
@@ -135,16 +135,16 @@ namespace Jalrinix.SparePart.StoreFroms
                 inventory.OperateType = type;
                 // The direction lives in OperateType, so Num holds only the size. Both examples
                 // above store 3.
-                inventory.Num = Math.Abs(tempNum);
+                inventory.Num = Math.Abs(difference);
                 inventory.ProductId = item.ProductId;
                 inventory.ProductName = item.ProductName;
                 inventory.TenantId = input.TenantId;
                 await CreateOrEditInventory(inventory);
                 // Settling these rows keeps later counts from adding them in again.
-                foreach (var temp in inventoryAccounOfs)
+                foreach (var settled in inventoryAccounOfs)
                 {
-                    temp.IsAccounOf = true;
-                    await _inventoryRepository.UpdateAsync(temp);
+                    settled.IsAccounOf = true;
+                    await _inventoryRepository.UpdateAsync(settled);
                 }
 
                 InventoryEntity inventoryCheck = new InventoryEntity();
@@ -172,7 +172,7 @@ namespace Jalrinix.SparePart.StoreFroms
         public async Task<Guid> CreateOrEditStoreForm(StoreFormEntity input, IList<StoreFormItemEntity> itemInput)
         {
             // Forms of the same type on the same date share the sequence.
-            int count = await (await _storeFormRepository.GetQueryableAsync()).Where(m => m.OperationTime.Date == input.OperationTime.Date).Where(m => (int)m.FormType == (int)input.FormType).CountAsync();
+            int count = await (await _storeFormRepository.GetQueryableAsync()).Where(m => m.OperationTime.Date == input.OperationTime.Date).Where(m => m.FormType == input.FormType).CountAsync();
             // The suffix is "-00" plus the count with no padding. A count of 3 gives "-003"; a
             // count of 12 gives "-0012".
             input.Title += "-00"+count.ToString();
@@ -259,11 +259,11 @@ namespace Jalrinix.SparePart.StoreFroms
         /// <returns></returns>
         public async Task<Guid> GetToRoomIdByStoreFromId(Guid storeFromId)
         {
-            StoreFormEntity storeFromData = await _storeFormRepository.FirstOrDefaultAsync(m=>m.Batch==storeFromId.ToString()&&m.FormType== StoreFormOperateTypeEnum.SHUsein);
+            StoreFormEntity storeForm = await _storeFormRepository.FirstOrDefaultAsync(m=>m.Batch==storeFromId.ToString()&&m.FormType== StoreFormOperateTypeEnum.SHUsein);
             // Guid.Empty when there is no such form or it has no items.
-            if (storeFromData == null)
+            if (storeForm == null)
                 return Guid.Empty;
-            return (await _storeFormItemRepository.GetQueryableAsync()).Where(m => m.FormId == storeFromData.Id).FirstOrDefault()?.RoomId ?? Guid.Empty;
+            return (await _storeFormItemRepository.GetQueryableAsync()).Where(m => m.FormId == storeForm.Id).FirstOrDefault()?.RoomId ?? Guid.Empty;
 
         }
         /// <summary>
@@ -276,18 +276,18 @@ namespace Jalrinix.SparePart.StoreFroms
             {
                 splitChars = new char[] { ',' };
             }
-            List<string> productNos = new List<string>();
+            List<string> emptyList = new List<string>();
             try
             {
                 if (dataString.IsNullOrEmpty())
                 {
-                    return productNos;
+                    return emptyList;
                 }
                 return dataString.Split(splitChars).ToList();
             }
             catch (Exception)
             {
-                return productNos;
+                return emptyList;
             }
         }
     }

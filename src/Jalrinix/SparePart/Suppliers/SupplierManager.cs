@@ -34,7 +34,7 @@ namespace Jalrinix.SparePart.Suppliers
             {
                 var count = await _supplierRepository.GetCountAsync()+1;
                 // Codes are padded to at least 3 digits: 7 gives "007" and 1234 gives "1234".
-                return (count.ToString() ?? "").PadLeft(3, '0');
+                return count.ToString().PadLeft(3, '0');
             }
         }
 
@@ -45,8 +45,7 @@ namespace Jalrinix.SparePart.Suppliers
         /// <returns></returns>
         public async Task<Supplier> CreateAsync(Supplier entity)
         {
-            var code = await GenerateCodeAsync();
-            entity.SetCode(code);
+            entity.SetCode(await GenerateCodeAsync());
             return await _supplierRepository.InsertAsync(entity, true);
         }
 
@@ -62,8 +61,7 @@ namespace Jalrinix.SparePart.Suppliers
             var result = await _supplierRepository.FirstOrDefaultAsync(x => x.SupplierName == entity.SupplierName);
             if (result == null)
             {
-                var code = await GenerateCodeAsync();
-                entity.SetCode(code);
+                entity.SetCode(await GenerateCodeAsync());
                 result=await _supplierRepository.InsertAsync(entity, true);
             }
 
@@ -82,8 +80,7 @@ namespace Jalrinix.SparePart.Suppliers
                 // Address, contacts and phone are left null. The tenant comes from the current
                 // context.
                 entity = new Supplier(GuidGenerator.Create(), name, null, null, null, CurrentTenant.Id);
-                var code = await GenerateCodeAsync();
-                entity.SetCode(code);
+                entity.SetCode(await GenerateCodeAsync());
                 entity =await _supplierRepository.InsertAsync(entity, true);
             }
 
