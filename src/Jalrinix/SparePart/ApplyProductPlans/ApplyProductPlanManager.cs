@@ -29,16 +29,14 @@ public class ApplyProductPlanManager : DomainService, IApplyProductPlanManager
     protected IDataFilter<ISoftDelete> SoftDeleteDataFilter => LazyServiceProvider.LazyGetRequiredService<IDataFilter<ISoftDelete>>();
 
     public ApplyProductPlanManager(
-        IRepository<ApplyProductPlan, Guid> requestProductFormRepository,
-        IRepository<ApplyProductPlanItem, long> requestProductFormItemRepository,
+        IRepository<ApplyProductPlan, Guid> applyPlanRepository,
+        IRepository<ApplyProductPlanItem, long> applyPlanItemRepository,
         IRepository<ProductSku, Guid> skuRepository,
         IStoreProductManager storeProductManager,
         IUnitOfWorkManager unitOfWorkManager)
     {
-        // The constructor parameters still carry request-form names, but they hold the apply-plan
-        // repositories.
-        _applyPlanRepository = requestProductFormRepository;
-        _applyPlanItemRepository = requestProductFormItemRepository;
+        _applyPlanRepository = applyPlanRepository;
+        _applyPlanItemRepository = applyPlanItemRepository;
         _storeProductManager = storeProductManager;
         _unitOfWorkManager = unitOfWorkManager;
         _skuRepository = skuRepository;
@@ -69,7 +67,7 @@ public class ApplyProductPlanManager : DomainService, IApplyProductPlanManager
         // With 11 plans already created today this gives "0012". PadLeft only pads, so once the
         // count passes 9999 the code grows to five digits. Two calls running at the same time can
         // read the same count and give out the same code.
-        var count = (await GetCountByCurrentDateAsync() + 1).ToString().PadLeft(4, '0');
-        entity.SetCode(count);
+        var code = (await GetCountByCurrentDateAsync() + 1).ToString().PadLeft(4, '0');
+        entity.SetCode(code);
     }
 }

@@ -160,30 +160,30 @@ namespace Jalrinix.SparePart.Purchase
             }
             // Item data is copied into the event so that receivers do not need to query this
             // service.
-            var item= new List<PurchaseApplayItemEto>();
-            foreach (var items in Items)
+            var itemEtos= new List<PurchaseApplayItemEto>();
+            foreach (var item in Items)
             {
-                item.Add(new PurchaseApplayItemEto()
+                itemEtos.Add(new PurchaseApplayItemEto()
                 {
-                    ProductId = items.ProductId,
-                    ProductNo = items.ProductNo,
-                    ProductName = items.ProductName,
-                    ProductSpec = items.ProductSpec,
-                    ApplayNumber = items.ApplayNumber,
-                    ProductPrice = items.ProductPrice,
-                    TotalAmount = items.TotalAmount,
-                    DeviceId = items.DeviceId,
-                    DeviceNo = items.DeviceNo,
-                    DeviceName = items.DeviceName,
-                    Remark = items.Remark,
+                    ProductId = item.ProductId,
+                    ProductNo = item.ProductNo,
+                    ProductName = item.ProductName,
+                    ProductSpec = item.ProductSpec,
+                    ApplayNumber = item.ApplayNumber,
+                    ProductPrice = item.ProductPrice,
+                    TotalAmount = item.TotalAmount,
+                    DeviceId = item.DeviceId,
+                    DeviceNo = item.DeviceNo,
+                    DeviceName = item.DeviceName,
+                    Remark = item.Remark,
                 });
             }
-            var businesss= new List<PurchaseApplayBusinessEto>();
+            var orderEtos= new List<PurchaseApplayBusinessEto>();
             // A null Orders collection is treated as empty, so the event then carries an empty
             // list rather than null.
             foreach (var order in Orders ?? new List<PurchaseApplayBusiness>())
             {
-                businesss.Add(new PurchaseApplayBusinessEto()
+                orderEtos.Add(new PurchaseApplayBusinessEto()
                 {
                     BusinessNo = order.BusinessNo,
                     BusinessName = order.BusinessName
@@ -207,8 +207,8 @@ namespace Jalrinix.SparePart.Purchase
                     ApplayUserId = CreatorId,
                     ApplayUserName = userName,
                     Remark = Remark,
-                    Orders = businesss,
-                    Items=item
+                    Orders = orderEtos,
+                    Items=itemEtos
                 }
                 );
         }

@@ -43,10 +43,10 @@ namespace Jalrinix.SparePart.Products.ProductCategories
         [UnitOfWork]
         public async Task CalculateStockAsync()
         {
-            var productCategoryIds = await _productCategoryManager.GetAllAsync();
-            foreach (var pc in productCategoryIds)
+            var productCategories = await _productCategoryManager.GetAllAsync();
+            foreach (var category in productCategories)
             {
-                await CalculateStockAsync(pc.Id);
+                await CalculateStockAsync(category.Id);
             }
         }
 
@@ -143,11 +143,10 @@ namespace Jalrinix.SparePart.Products.ProductCategories
             // Every category touched by the form is then fully recomputed, not just adjusted by
             // the form's quantities.
             var form = await _storeFormRepository.FindAsync(formId);
-            var products = (await _productRepository.GetListAsync(x => form.StoreFormItems.Select(s => s.ProductId).Contains(x.Id))).GroupBy(x=>x.CategoryId).ToList();
-            foreach (var p in products)
+            var categories = (await _productRepository.GetListAsync(x => form.StoreFormItems.Select(s => s.ProductId).Contains(x.Id))).GroupBy(x=>x.CategoryId).ToList();
+            foreach (var category in categories)
             {
-                var id = p.Key;
-                await CalculateStockAsync(id);
+                await CalculateStockAsync(category.Key);
             }
             
         }

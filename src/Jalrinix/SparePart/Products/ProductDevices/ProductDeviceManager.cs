@@ -21,23 +21,23 @@ namespace Jalrinix.SparePart.Products.ProductDevices
         /// <returns></returns>
         public async Task<ProductDevice> CreateIfNotContains(Guid productId, int period)
         {
-            var product = await _productDeviceRepository.FindAsync(x=>x.ProductId==productId);
-            if (product == null)
+            var device = await _productDeviceRepository.FindAsync(x=>x.ProductId==productId);
+            if (device == null)
             {
-                 product = new ProductDevice(GuidGenerator.Create(), productId, ProductDeviceState.Offline,null,null, CurrentTenant.Id);
+                 device = new ProductDevice(GuidGenerator.Create(), productId, ProductDeviceState.Offline,null,null, CurrentTenant.Id);
                 if (period > 0)
                 {
-                    product.NextMaintenanceTime=Clock.Now.AddDays(period);
+                    device.NextMaintenanceTime=Clock.Now.AddDays(period);
                 }
-                product = await _productDeviceRepository.InsertAsync(product);
+                device = await _productDeviceRepository.InsertAsync(device);
             }
             else if (period > 0)
             {
-                product.NextMaintenanceTime = Clock.Now.AddDays(period);
-                await _productDeviceRepository.UpdateAsync(product);
+                device.NextMaintenanceTime = Clock.Now.AddDays(period);
+                await _productDeviceRepository.UpdateAsync(device);
             }
       
-            return product;
+            return device;
         }
 
 
@@ -49,10 +49,10 @@ namespace Jalrinix.SparePart.Products.ProductDevices
         public async Task DeleteByProductAsync(Guid productId)
         {
             // Deleting when no device exists is a no-op.
-            var result = await _productDeviceRepository.FindAsync(x => x.ProductId == productId);
-            if (result != null)
+            var device = await _productDeviceRepository.FindAsync(x => x.ProductId == productId);
+            if (device != null)
             {
-                await _productDeviceRepository.DeleteAsync(result);
+                await _productDeviceRepository.DeleteAsync(device);
             }
         }
     }

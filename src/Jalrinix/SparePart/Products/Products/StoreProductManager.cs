@@ -191,17 +191,17 @@ namespace Jalrinix.SparePart.Products.Products
                 // 3. If all lots together hold less, the result sums to less than count.
                 foreach (var item in skus)
                 {
-                    var theCount = count - result.Sum(x => x.Count);  
+                    var remaining = count - result.Sum(x => x.Count);  
                     // Stops once the request is fully covered so later lots get no zero-count
                     // entries.
-                    if (theCount == 0)
+                    if (remaining == 0)
                     {
                         break;
                     }
                     result.Add(new ProductSkuCount ()
                     {
                         SkuId = item.Id,
-                        Count = item.Num <= theCount ? item.Num : theCount
+                        Count = item.Num <= remaining ? item.Num : remaining
                     });
                 }  
             }
