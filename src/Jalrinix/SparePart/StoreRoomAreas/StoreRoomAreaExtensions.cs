@@ -21,10 +21,9 @@ public static class StoreRoomAreaExtensions
     }
 
     /// <summary>
-    /// Level is derived from code length; e.g. "001002003" with length 3 gives level 3. Keep
-    /// codeLength equal to StoreRoomArea.LevelCodeLength.
+    /// Level is derived from code length; e.g. "001002003" with length 3 gives level 3.
     /// </summary>
-    public static void SetLevelCode(this StoreRoomArea entity, string code, int codeLength = 3)
+    public static void SetLevelCode(this StoreRoomArea entity, string code, int codeLength = StoreRoomArea.LevelCodeLength)
     {
         entity.LevelCode = code;
         entity.Level = code.Length / codeLength;
@@ -51,11 +50,10 @@ public static class StoreRoomAreaExtensions
     public static StoreRoomArea GetParent(this StoreRoomArea entity, List<StoreRoomArea> list)
     {
         string parentCode = GetParentCode(entity.LevelCode, StoreRoomArea.LevelCodeLength);
-        var parentLocation = list.FirstOrDefault(x => x.LevelCode == parentCode);
-        return parentLocation;
+        return list.FirstOrDefault(x => x.LevelCode == parentCode);
     }
 
-    public static string GetParentCode(this string code, int levelLength = 3)
+    public static string GetParentCode(this string code, int levelLength = StoreRoomArea.LevelCodeLength)
     {
         // Drops the last level segment; the code must be at least levelLength long or Substring
         // throws.
