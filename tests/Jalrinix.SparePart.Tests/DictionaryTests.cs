@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Jalrinix.SparePart.Tests;
 
-/// <summary>Jobs 2, 3 and 4: the data dictionary, the category import and the category lookup.</summary>
+/// <summary>The data dictionary, the category import and the category lookup.</summary>
 public class DictionaryTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
     private readonly SparePartDatabase _db = db;

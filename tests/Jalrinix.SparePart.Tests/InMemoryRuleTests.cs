@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Jalrinix.SparePart.Tests;
 
-/// <summary>Jobs 11 and 21 and the product specifications: rules that need no database.</summary>
+/// <summary>Warning grading, store-room areas and the product specifications: rules that need no database.</summary>
 public class InMemoryRuleTests
 {
     [Theory]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Jalrinix.SparePart.Tests;
 
-/// <summary>Jobs 5, 6, 7, 10, 12 and 13: store products, factories, lots, warning settings, search and category stock.</summary>
+/// <summary>Store products, factories, lots, warning settings, search and category stock.</summary>
 public class ProductTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
     private readonly SparePartDatabase _db = db;

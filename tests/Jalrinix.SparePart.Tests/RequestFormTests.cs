@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Jalrinix.SparePart.Tests;
 
-/// <summary>Jobs 16 and 17: requisitions and their lines.</summary>
+/// <summary>Requisitions and their lines.</summary>
 public class RequestFormTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
     private readonly SparePartDatabase _db = db;

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Jalrinix.SparePart.Tests;
 
-/// <summary>Jobs 1 and 18, and the runtime the jobs rest on: default details, soft delete and its filter, rollback.</summary>
+/// <summary>Start, supply-plan numbering, and the runtime the rest relies on: default details, soft delete and its filter, rollback.</summary>
 public class RuntimeTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
     private readonly SparePartDatabase _db = db;

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Jalrinix.SparePart.Tests;
 
-/// <summary>Jobs 13, 14 and 15: category stock, store forms and the inventory ledger.</summary>
+/// <summary>Category stock, store forms and the inventory ledger.</summary>
 public class StoreFormTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
     private readonly SparePartDatabase _db = db;

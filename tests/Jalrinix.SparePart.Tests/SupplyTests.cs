@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Jalrinix.SparePart.Tests;
 
-/// <summary>Jobs 19, 20 and 22: suppliers, store-room warnings and purchase applications.</summary>
+/// <summary>Suppliers, store-room warnings and purchase applications.</summary>
 public class SupplyTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
     private readonly SparePartDatabase _db = db;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Jalrinix.SparePart.Tests;
 
-/// <summary>Jobs 8 and 9: tag usage counts and devices follow a saved product's tags through the event handlers.</summary>
+/// <summary>Tag usage counts and devices follow a saved product's tags through the event handlers.</summary>
 public class TagDeviceEventTests(SparePartDatabase db) : IClassFixture<SparePartDatabase>
 {
     private readonly SparePartDatabase _db = db;
